@@ -59,9 +59,8 @@ public class CubeController : MonoBehaviour
     //Change cube movespeed while allowing cube continue going forward
     public void SetSpeed(float change)
     {
-        // Only changes speed while it is strictly between 0.2 and 2.0, so once outside that range
-        // it stays stuck there.
-        if(generator.bus_speed > 0.2f && generator.bus_speed < 2.0f)
+        // Only takes a change whose new speed stays strictly between 0.2 and 2.0.
+        if(generator.bus_speed - change > 0.2f && generator.bus_speed - change < 2.0f)
         {
             generator.bus_speed -= change;
         }

@@ -195,13 +195,21 @@ public class Main : MonoBehaviour {
 
     void TransitionPlayers()
     {
-        
+        // Seats turn windshield, wheel, pedals, then windshield again.
+        string[] seats = { "windshield", "wheel", "pedals" };
+        PlayerManager player_manager = bus_control.player_manager;
+        int seat = System.Array.IndexOf(seats, player_manager.currentPosition);
+        player_manager.currentPosition = seats[(seat + 1) % seats.Length];
+        player_manager.SetCamera();
     }
 
 
     public void SetWaitingForStartState()
     {
-      
+        // Back where Start() leaves the game, with the start screen shown.
+        ResetGameOverScreen();
+        start_screen.SetActive(true);
+        StateChange(GameState.WhatDoWeDoNow);
     }
 
 
