@@ -51,6 +51,7 @@ namespace UnityEngine
             Send("Update");
             RunCoroutines();
             objects.RemoveAll(destroyed.Contains);
+            touching.RemoveWhere(pair => destroyed.Contains(pair.Item1.gameObject) || destroyed.Contains(pair.Item2.gameObject));
             destroyed.Clear();
         }
 
