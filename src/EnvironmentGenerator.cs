@@ -36,9 +36,9 @@ public class EnvironmentGenerator : MonoBehaviour {
     {
         // Scales the counter by generation_rate; with a rate of 1.0 a spawn happens on the frame
         // after the counter passes 500.
-        generation_number = SetGenerationNumber();
+        float scaled_number = SetGenerationNumber();
 
-        if (generation_number > 500.0f)
+        if (scaled_number > 500.0f)
         {
             GenerateObstacle();
         }

@@ -60,17 +60,24 @@ public class JobTests
     [Fact]
     public void ObstaclesComeAboutEvery500Frames()
     {
-        Run(1, "space");
-        int made = 1;
-        for (int frame = 0; frame < 1010; frame++)
+        int Made(int frames)
         {
-            // Steer out of the lane of whatever comes, so that the round goes on.
-            bool in_lane = GameScene.Obstacles().Any(o => System.Math.Abs(o.transform.position.x - BusX) < 1);
-            Run(1, in_lane ? new[] { BusX < 3 ? "d" : "a" } : new string[0]);
-            made += GameScene.Obstacles().Count(o => o.transform.position.z == 200f);
+            int made = 0;
+            for (int frame = 0; frame < frames; frame++)
+            {
+                // Steer out of the lane of whatever comes, so that the round goes on.
+                bool in_lane = GameScene.Obstacles().Any(o => System.Math.Abs(o.transform.position.x - BusX) < 1);
+                Run(1, in_lane ? new[] { BusX < 3 ? "d" : "a" } : new string[0]);
+                made += GameScene.Obstacles().Count(o => o.transform.position.z == 200f);
+            }
+            return made;
         }
-        Assert.Equal(3, made);
+        Run(1, "space");
+        Assert.Equal(2, Made(1010));
         Assert.Equal(20, main.score);
+        // At twice the rate, they come twice as often.
+        main.generator.generation_rate = 2f;
+        Assert.Equal(2, Made(510));
     }
 
     [Fact]
