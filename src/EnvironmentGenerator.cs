@@ -58,8 +58,8 @@ public class EnvironmentGenerator : MonoBehaviour {
     {
         // Picks the cube, sphere or bump with equal chance; the upper bound is exclusive, matching
         // the three-item array.
-        int which_yes = Random.Range(0, 3);
-        GameObject which_obstacle = potential_obstacles[which_yes];
+        int obstacle_index = Random.Range(0, 3);
+        GameObject which_obstacle = potential_obstacles[obstacle_index];
 
         Vector3 obstacle_position = new Vector3(0.0f, 0.0f, 200);
         obstacle_position.x = GenerateRandomNumber();
@@ -67,19 +67,19 @@ public class EnvironmentGenerator : MonoBehaviour {
         // or 7.5 at width 3.0.
         obstacle_position.x += bus_control.lane_width / 2f;
 
-        GameObject new_yes = Instantiate(which_obstacle, obstacle_position, Quaternion.identity);
+        GameObject new_obstacle = Instantiate(which_obstacle, obstacle_position, Quaternion.identity);
 
         if (which_obstacle.name == "model_tree")
         {
-            new_yes.transform.Rotate(new Vector3(270.0f, 0.0f, 0.0f));
-            Vector3 tree_pos = new_yes.transform.position;
+            new_obstacle.transform.Rotate(new Vector3(270.0f, 0.0f, 0.0f));
+            Vector3 tree_pos = new_obstacle.transform.position;
             tree_pos.y = 0.0f;
             tree_pos.z = -3.0f;
-            new_yes.transform.position = tree_pos;
+            new_obstacle.transform.position = tree_pos;
         }
 
         // Only obstacles are tracked here, so RemoveAllObstacles never clears rails.
-        obstacles_in_game.Add(new_yes.GetComponent<CubeController>());
+        obstacles_in_game.Add(new_obstacle.GetComponent<CubeController>());
 
         GenerateRails();
 
@@ -115,8 +115,8 @@ public class EnvironmentGenerator : MonoBehaviour {
 
     float GenerateRandomNumber()
     {
-        int which_yes = Random.Range(0, 3);
-        return which_yes * bus_control.lane_width;
+        int lane = Random.Range(0, 3);
+        return lane * bus_control.lane_width;
     }
 
     public void StartRailSpeed()
