@@ -123,8 +123,8 @@ public class EnvironmentGenerator : MonoBehaviour {
     {
         // Relies on the guard rail prefab being tagged "Rail"; untagged rails would never start
         // moving.
-        GameObject[] all_obstacles_in_our_game = GameObject.FindGameObjectsWithTag("Rail");
-        foreach (GameObject obj in all_obstacles_in_our_game)
+        GameObject[] rails = GameObject.FindGameObjectsWithTag("Rail");
+        foreach (GameObject obj in rails)
         {
             obj.GetComponent<CubeController>().enabled = true;
         }
