@@ -36,7 +36,7 @@ public class EnvironmentGenerator : MonoBehaviour {
     {
         // Scales the counter by generation_rate; with a rate of 1.0 a spawn happens on the frame
         // after the counter passes 500.
-        float scaled_number = SetGenerationNumber();
+        float scaled_number = ScaledGenerationNumber();
 
         if (scaled_number > 500.0f)
         {
@@ -49,7 +49,7 @@ public class EnvironmentGenerator : MonoBehaviour {
     }
 
 
-    float SetGenerationNumber()
+    float ScaledGenerationNumber()
     {
         return generation_number * generation_rate;
     }
